@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class LevelSelectScreenScript : MonoBehaviour 
+{
+	
+	void BackButtonClicked()
+	{
+		MainMenuCameraMovement.instance.MoveCameraTo("Player Select Screen");
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PlayerKidModeScript : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class SettingScreenScript : MonoBehaviour 
+{
+	
+	void Start()
+	{
+        var restorePurchasesButton = GameObject.Find("Restore Purchases");
+        if (restorePurchasesButton != null && PluginPrefabScript.AndroidApi == PluginPrefabScript.AndroidAPIType.Kindle)
+        {
+            restorePurchasesButton.renderer.enabled = false;
+        }
+	}
+	
+	void BackButtonClicked()
+	{
+		MainMenuCameraMovement.instance.MoveCameraTo("Main Screen");
+	}
+
+    void RestoreAllPurchasesClicked()
+    {
+        InAppController.instance.InitiateRestoreProduct(); 
+
+    }
+	
+}
