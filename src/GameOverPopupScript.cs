@@ -48,7 +48,7 @@ public class GameOverPopupScript : MonoBehaviour {
 		
 		// In timed games the player gets continue while tries remain and restart once they run
 		// out; other modes only offer restart.
-		if (Game.gameType == GameType.TimedGame) {
+		if (Game.gameType == Game.GameType.TimedGame) {
 			if (FigureSkatingGameController.numberOfTriesLeft <= 0) {
 				restartButton.SetActive (true);
 			}else {

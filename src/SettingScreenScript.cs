@@ -6,7 +6,7 @@ public class SettingScreenScript : MonoBehaviour
 	void Start()
 	{
         var restorePurchasesButton = GameObject.Find("Restore Purchases");
-        if (restorePurchasesButton != null && PluginPrefabScript.AndroidApi == PluginPrefabScript.AndroidAPIType.Kindle)
+        if (restorePurchasesButton != null && PluginPrefabScript.AndroidApi == PluginPrefabScript.AndroidAPIType.Amazon)
         {
             restorePurchasesButton.renderer.enabled = false;
         }
