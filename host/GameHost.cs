@@ -77,8 +77,8 @@ public class GameHost
 		return true;
 	}
 
-	/// <summary>Active objects with that name, in creation order.</summary>
-	static List<GameObject> Named(string name) => Engine.Live().Where(g => g.name == name && g.activeInHierarchy).ToList();
+	/// <summary>Active objects on screen with that name, in creation order.</summary>
+	static List<GameObject> Named(string name) => Engine.Live().Where(g => g.name == name && g.activeInHierarchy && Visible(g)).ToList();
 
 	/// <summary>The screen point of the middle of button NAME (or its Nth namesake) as a camera shows it.</summary>
 	bool OnScreen(string nameAndIndex, out Vector2 point)
@@ -89,16 +89,10 @@ public class GameHost
 		int space = nameAndIndex.LastIndexOf(' ');
 		if (space > 0 && int.TryParse(nameAndIndex.Substring(space + 1), out int n)) { name = nameAndIndex.Substring(0, space); index = n; }
 		var found = Named(name).Where(g => g.GetComponent<Collider>()).ToList();
-		if (found.Count < index) return Fail("no button " + nameAndIndex);
-		var box = found[index - 1].GetComponent<Collider>();
-		var (min, max) = box.Bounds;
-		var middle = (min + max) / 2;
-		foreach (var cam in Cameras())
-		{
-			var p = cam.WorldToScreenPoint(middle);
-			if (p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height) { point = p; return true; }
-		}
-		return Fail(nameAndIndex + " is not on screen");
+		if (found.Count < index) return Fail("no button " + nameAndIndex + " on screen");
+		var (min, max) = found[index - 1].GetComponent<Collider>().Bounds;
+		point = ScreenPoint((min + max) / 2).Value;
+		return true;
 	}
 
 	static IEnumerable<Camera> Cameras() => Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponentsInChildren<Camera>())
@@ -110,12 +104,21 @@ public class GameHost
 		if (s.x == 0 || s.y == 0) return false;
 		var r = go.GetComponent<Renderer>();
 		if (r != null && !r.enabled) return false;
-		return Cameras().Any(cam =>
-		{
-			var p = cam.WorldToScreenPoint(go.transform.position);
-			return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
-		});
+		return ScreenPoint(go.transform.position) != null;
 	}
+
+	/// <summary>Where the first camera (highest depth first) that shows the point shows it.</summary>
+	static Vector2? ScreenPoint(Vector3 world)
+	{
+		foreach (var cam in Cameras())
+		{
+			var p = cam.WorldToScreenPoint(world);
+			if (p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height) return p;
+		}
+		return null;
+	}
+
+	static bool Tappable(Collider c) => c.enabled && c.Bounds.min.x < c.Bounds.max.x && c.Bounds.min.y < c.Bounds.max.y;
 
 	/// <summary>A name that tells namesakes apart: "Player Item(Clone) 3".</summary>
 	static string Label(GameObject go)
@@ -145,8 +148,12 @@ public class GameHost
 			if (toggle != null) Print("toggle " + Label(go) + ": " + (toggle.StateNum == 0 ? "on" : "off"));
 			var button = go.GetComponent<UIButton>();
 			if (button != null && button.controlState == UIButton.CONTROL_STATE.DISABLED) Print("disabled " + Label(go));
+			var sprite = go.GetComponent<PackedSprite>();
+			if (sprite != null && sprite.GetCurAnim() != null && !char.IsDigit(sprite.GetCurAnim().name[0])) Print("sprite " + Label(go) + ": " + sprite.GetCurAnim().name);
 			if (go.name == "Lock") Print("locked " + Label(go.transform.parent.gameObject));
 		}
+		var buttons = Engine.Live().Where(g => g.activeInHierarchy && g.GetComponent<UIControl>() != null && Tappable(g.GetComponent<Collider>()) && Visible(g)).Select(Label);
+		Print("buttons: " + string.Join(", ", buttons));
 		if (EtceteraAndroid.openAlert != null) Print("alert: " + EtceteraAndroid.openAlert);
 		var music = GameObject.FindGameObjectWithTag("Music");
 		if (music != null) Print("music volume: " + music.GetComponent<AudioSource>().volume.ToString("0.00", CultureInfo.InvariantCulture));

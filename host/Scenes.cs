@@ -8,6 +8,7 @@ static partial class Scenes
 	public static void Register()
 	{
 		Engine.AddScene("Loader", Loader);
+		Engine.AddScene("Main Menu", MainMenu);
 	}
 
 	/// <summary>Scene 0: the plug-in object that lives through every scene, and the background music.</summary>

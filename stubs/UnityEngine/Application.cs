@@ -11,19 +11,20 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float timeScale = 1;
-		public static float time { get; private set; }
+		static double scaledTime;
+		public static float time => (float)scaledTime;
 		public static float deltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
 
-		internal static void Reset() { timeScale = 1; time = deltaTime = realtimeSinceStartup = 0; frameCount = 0; }
+		internal static void Reset() { timeScale = 1; scaledTime = 0; deltaTime = realtimeSinceStartup = 0; frameCount = 0; }
 
 		internal static void Advance()
 		{
 			frameCount++;
 			realtimeSinceStartup += Engine.FrameTime;
 			deltaTime = Engine.FrameTime * timeScale;
-			time += deltaTime;
+			scaledTime += (double)Engine.FrameTime * timeScale;
 		}
 	}
 

@@ -302,7 +302,7 @@ namespace UnityEngine
 
 		static void EndOfFrame()
 		{
-			foreach (var d in delayedDestroys.Where(d => d.time <= Time.time).ToList())
+			foreach (var d in delayedDestroys.Where(d => d.time <= Time.time + 1e-4f).ToList())
 			{
 				delayedDestroys.Remove(d);
 				Destroy(d.obj, 0);
@@ -390,7 +390,7 @@ namespace UnityEngine
 
 		static void RunInvokes()
 		{
-			foreach (var e in invokes.Where(e => e.time <= Time.time).OrderBy(e => e.time).ToList())
+			foreach (var e in invokes.Where(e => e.time <= Time.time + 1e-4f).OrderBy(e => e.time).ToList())
 			{
 				if (!invokes.Contains(e)) continue;
 				if (e.repeat > 0) e.time += e.repeat; else invokes.Remove(e);
