@@ -9,6 +9,9 @@ static partial class Scenes
 	{
 		Engine.AddScene("Loader", Loader);
 		Engine.AddScene("Main Menu", MainMenu);
+		Engine.AddScene("Figure Skating", FigureSkatingGame);
+		foreach (RinkType rink in System.Enum.GetValues(typeof(RinkType))) Engine.AddScene(rink.ToString(), () => Rink(rink));
+		Engine.AddScene("Podium", Podium);
 	}
 
 	/// <summary>Scene 0: the plug-in object that lives through every scene, and the background music.</summary>
