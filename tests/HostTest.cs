@@ -31,6 +31,7 @@ public abstract class HostTest : IDisposable
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
 		foreach (var pair in firstValues) pair.Key.SetValue(null, Copy(pair.Value));
 		host = new GameHost(null);
+		UnityEngine.Random.seed = 1;
 	}
 
 	public void Dispose() => File.Delete(prefsFile);
@@ -43,6 +44,30 @@ public abstract class HostTest : IDisposable
 	}
 
 	protected string Output => string.Join("\n", host.Log);
+
+	/// <summary>Launches and waits until the menu's title and buttons are in and taps are let through.</summary>
+	protected void Launch() => Play("wait 3.5");
+
+	/// <summary>From launch through the skater and rink lists to the program screen.</summary>
+	protected void ToProgramScreen(int skater = 1, int rink = 1) =>
+		Play("wait 3.5", "click Play", "wait 1.2", "click Player Item(Clone) " + skater, "wait 1.2", "click Rink Item(Clone) " + rink, "wait 1.2");
+
+	/// <summary>From launch to a round of that program, its round title in and the rink taking taps.</summary>
+	protected void StartRound(string program = "Short Program", int skater = 1, int rink = 1)
+	{
+		ToProgramScreen(skater, rink);
+		Play("click " + program, "wait 2");
+	}
+
+	/// <summary>The text of the active TextMesh on the object of that name.</summary>
+	protected static string Text(string name) => GameObject.Find(name).GetComponent<TextMesh>().text;
+
+	/// <summary>The lines the last `show` printed.</summary>
+	protected string Shown()
+	{
+		int start = host.Log.FindLastIndex(l => l.StartsWith("scene: "));
+		return string.Join("\n", host.Log.Skip(start));
+	}
 
 	protected void AssertNoErrors() => Assert.DoesNotContain(host.Log, l => l.StartsWith("Error:"));
 }
