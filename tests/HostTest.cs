@@ -13,7 +13,7 @@ using Xunit;
 public abstract class HostTest : IDisposable
 {
 	static readonly Dictionary<FieldInfo, object> firstValues = new Dictionary<FieldInfo, object>();
-	protected readonly GameHost host;
+	protected GameHost host;
 	readonly string prefsFile = Path.Combine(Path.GetTempPath(), "skating-prefs-" + Guid.NewGuid());
 
 	static HostTest()
@@ -29,9 +29,15 @@ public abstract class HostTest : IDisposable
 	protected HostTest()
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
+		host = Restart();
+	}
+
+	/// <summary>Starts the program anew, as a new process would, on the same prefs file.</summary>
+	protected GameHost Restart()
+	{
 		foreach (var pair in firstValues) pair.Key.SetValue(null, Copy(pair.Value));
-		host = new GameHost(null);
 		UnityEngine.Random.seed = 1;
+		return host = new GameHost(null);
 	}
 
 	public void Dispose() => File.Delete(prefsFile);

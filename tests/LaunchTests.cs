@@ -7,6 +7,7 @@ public class LaunchTests : HostTest
 	public void LoaderStartsAdsAnalyticsAndTheStoreThenLoadsTheMenu()
 	{
 		Play("wait 1");
+		Assert.Equal("Main Menu", UnityEngine.Application.loadedLevelName);
 		Assert.Contains("[ads] ChartBoost would show an interstitial at Initialize", host.Log);
 		Assert.Contains(host.Log, l => l.StartsWith("[analytics] Flurry would record a session"));
 		Assert.Contains("[store] inventory: nothing bought", host.Log);

@@ -1,5 +1,5 @@
 // Stand-in for the billing plug-ins (Prime31's Google Play billing and Amazon's in-app purchasing).
-// The store answers on a later frame and answers unpaid: a purchase fails and an inventory lists
+// The store answers half a second later, as a store does, and answers unpaid: a purchase fails and an inventory lists
 // nothing bought. Only a test's own call to BillingStore.MarkBoughtForTest marks a product as bought.
 using System;
 using System.Collections.Generic;
@@ -8,6 +8,7 @@ using UnityEngine;
 
 public static class BillingStore
 {
+	internal const float AnswerTime = 0.5f;
 	static HashSet<string> bought = new HashSet<string>();
 
 	/// <summary>For tests only: the store will report this product as paid for.</summary>
@@ -32,14 +33,14 @@ public static class GoogleIAB
 	public static void init(string publicKey) => Debug.Log("[store] Google Play billing started");
 	public static void enableLogging(bool shouldEnable) { }
 
-	public static void queryInventory(string[] skus) => Engine.Later(() =>
+	public static void queryInventory(string[] skus) => Engine.Later(BillingStore.AnswerTime, () =>
 	{
 		var purchases = skus.Where(BillingStore.IsBought).Select(s => new GooglePurchase { productId = s }).ToList();
 		Debug.Log("[store] inventory: " + (purchases.Count == 0 ? "nothing bought" : string.Join(", ", purchases.Select(p => p.productId))));
 		GoogleIABManager.queryInventorySucceededEvent?.Invoke(purchases, skus.Select(s => new GoogleSkuInfo { productId = s }).ToList());
 	});
 
-	public static void purchaseProduct(string sku) => Engine.Later(() =>
+	public static void purchaseProduct(string sku) => Engine.Later(BillingStore.AnswerTime, () =>
 	{
 		if (BillingStore.IsBought(sku))
 		{
@@ -71,7 +72,7 @@ public static class AmazonIAP
 {
 	public static void initiateItemDataRequest(string[] items) => Debug.Log("[store] Amazon item data requested");
 
-	public static void initiatePurchaseRequest(string sku) => Engine.Later(() =>
+	public static void initiatePurchaseRequest(string sku) => Engine.Later(BillingStore.AnswerTime, () =>
 	{
 		if (BillingStore.IsBought(sku)) AmazonIAPManager.purchaseSuccessfulEvent?.Invoke(new AmazonReceipt { sku = sku });
 		else

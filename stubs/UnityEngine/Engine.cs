@@ -26,7 +26,7 @@ namespace UnityEngine
 		static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
 		static readonly List<(float time, Object obj)> delayedDestroys = new List<(float, Object)>();
 		static readonly List<Object> destroyQueue = new List<Object>();
-		static readonly List<Action> later = new List<Action>();
+		static readonly List<(float time, Action action)> later = new List<(float, Action)>();
 		static readonly List<string> additiveQueue = new List<string>();
 		static int? levelToLoad;
 		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
@@ -68,8 +68,8 @@ namespace UnityEngine
 			return root;
 		}
 
-		/// <summary>Runs a stand-in's answer on the next frame, as a device service answers later.</summary>
-		public static void Later(Action action) => later.Add(action);
+		/// <summary>Runs a stand-in's answer on the first frame after that many seconds of real time, as a device service answers later.</summary>
+		public static void Later(float seconds, Action action) => later.Add((Time.realtimeSinceStartup + seconds, action));
 
 		public static void Run(float seconds)
 		{
@@ -95,9 +95,9 @@ namespace UnityEngine
 			MouseEvents();
 			Broadcast("Update");
 			RunInvokes();
-			var answers = later.ToList();
-			later.Clear();
-			foreach (var a in answers) Guard(a, "Later");
+			var answers = later.Where(a => a.time <= Time.realtimeSinceStartup).ToList();
+			later.RemoveAll(answers.Contains);
+			foreach (var a in answers) Guard(a.action, "Later");
 			Broadcast("LateUpdate");
 			GUI.labels.Clear();
 			Broadcast("OnGUI");
