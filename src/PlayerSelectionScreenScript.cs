@@ -241,7 +241,9 @@ public class PlayerSelectionScreenScript : MonoBehaviour
 	
 	void TraningCampButtonClicked()
 	{
+		StoreScreenScript.instance.PopulateStore();
 		MainMenuCameraMovement.instance.MoveCameraTo("Store Screen");
+		Invoke("EmptyScrollList", 0.2f);
 	}
 	
 	void MoreGamesButtonClicked()

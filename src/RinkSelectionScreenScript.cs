@@ -114,7 +114,9 @@ public class RinkSelectionScreenScript : MonoBehaviour
 	
 	void StoreButtonClicked()
 	{
+		StoreScreenScript.instance.PopulateStore();
 		MainMenuCameraMovement.instance.MoveCameraTo("Store Screen");
+		Invoke("EmptyScrollList", 0.2f);
 	}
 	
 	internal void RefreshScreen()

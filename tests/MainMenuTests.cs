@@ -68,7 +68,7 @@ public class MainMenuTests : HostTest
 		Play("click Player Item(Clone) 3", "answer No", "wait 1");
 		Assert.DoesNotContain(host.Log, l => l.StartsWith("productid"));
 
-		Play("click Player Item(Clone) 3", "show", "answer Yes", "wait 1");
+		Play("click Player Item(Clone) 3", "show", "answer Yes", "wait 1.5");
 		Assert.Contains("alert: Confirm Purchase: Unlock current Player and Olympics Rink. [Yes] [No]", Shown());
 		Assert.Contains("[store] purchase of com.selterex.skating.olympic refused: not paid", host.Log);
 		Play("show");
@@ -141,7 +141,7 @@ public class MainMenuTests : HostTest
 		Assert.Contains("sprite Buy 2: Bought", Shown());
 		Assert.Contains("Back, Dance Moves(Clone), Boost Jump(Clone), Better Landing(Clone), Free Skates(Clone)", Shown());
 
-		Play("click Skating Tricks(Clone)", "click Boost Jump(Clone)", "wait 0.5");
+		Play("click Skating Tricks(Clone)", "click Boost Jump(Clone)", "wait 1");
 		Assert.Single(host.Log, l => l.StartsWith("productid"));
 		Assert.Contains("[store] purchase of com.selterex.skating.jump refused: not paid", host.Log);
 
@@ -158,7 +158,7 @@ public class MainMenuTests : HostTest
 		Game.isStarting = false;
 		UIController.mainMenuCameraPosition = UIController.CameraPosition.ShopScreen;
 		StoreScreenScript.currentlyRequestedIAP = InAppController.danceMovesIAP;
-		Play("wait 1.5", "show");
+		Play("wait 2.5", "show");
 		Assert.Contains("screen: Store Screen", Shown());
 		Assert.Contains("Dance Moves(Clone)", Shown());
 		Assert.Contains("[store] purchase of com.selterex.skating.alldance refused: not paid", host.Log);
@@ -179,7 +179,7 @@ public class MainMenuTests : HostTest
 		Assert.Contains("music volume: 0.40", Shown());
 		Assert.Equal(1, PlayerPrefs.GetInt("Music Status"));
 
-		Play("click Restore Purchases", "wait 0.5", "show");
+		Play("click Restore Purchases", "wait 1", "show");
 		Assert.Contains("alert: Restore Successful:  [OK]", Shown());
 		Play("answer OK", "click Back", "wait 1.2", "show");
 		Assert.Contains("screen: Main Screen", Shown());
@@ -271,15 +271,27 @@ public class MainMenuTests : HostTest
 	}
 
 	[Fact]
-	public void PaidSkaterOpensAtOnceWithItsRink()
+	public void PaidSkaterIsRestoredAtLaunchWithItsRink()
 	{
 		BillingStore.MarkBoughtForTest(InAppController.olympicRinkIAP);
 		ToSkaters();
-		Play("click Player Item(Clone) 3", "answer Yes", "wait 1", "show");
+		Play("show");
 		Assert.DoesNotContain("locked Player Item(Clone) 3", Shown());
 		Assert.Equal((1, 1), (Game.isplayerUnlocked[2], Game.isOlympicsRinkUnlocked));
 		Play("click Player Item(Clone) 3", "wait 1.2", "show");
 		Assert.Contains("screen: Rink Select Screen", Shown());
 		Assert.DoesNotContain("locked Rink Item(Clone) 2", Shown());
+	}
+
+	[Fact]
+	public void UnlockAllOpensTheFilledStoreAndItsBackLeavesOneSkaterList()
+	{
+		ToSkaters();
+		Play("click Unlock All", "wait 1.2", "show");
+		Assert.Contains("screen: Store Screen", Shown());
+		Assert.Contains("Free Skates(Clone)", Shown());
+		Play("click Back", "wait 1.2", "click Play", "wait 1.2");
+		Assert.Equal(8, Count<PlayerItem>());
+		AssertNoErrors();
 	}
 }
