@@ -30,12 +30,11 @@ namespace UnityEngine
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-	public enum KeyCode { None, Escape, Return, Space }
+	public enum KeyCode { None, Escape }
 
 	public struct Touch
 	{
 		public Vector2 position;
-		public Vector2 deltaPosition;
 		public TouchPhase phase;
 		public int fingerId;
 	}
@@ -47,21 +46,18 @@ namespace UnityEngine
 		static readonly List<Touch> held = new List<Touch>();
 		static readonly HashSet<KeyCode> keyQueue = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-		static bool mouseHeld;
 		internal static bool mouseDownThisFrame, mouseUpThisFrame;
 
 		public static Vector3 mousePosition { get; private set; }
 		public static Touch[] touches { get; private set; } = new Touch[0];
-		public static int touchCount => touches.Length;
 		public static Touch GetTouch(int index) => touches[index];
 		public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
 		public static bool GetMouseButtonDown(int button) => button == 0 && mouseDownThisFrame;
 		public static bool GetMouseButtonUp(int button) => button == 0 && mouseUpThisFrame;
-		public static bool GetMouseButton(int button) => button == 0 && (mouseHeld || mouseUpThisFrame);
 
 		internal static void Reset()
 		{
-			pressQueued = releaseQueued = mouseHeld = mouseDownThisFrame = mouseUpThisFrame = false;
+			pressQueued = releaseQueued = mouseDownThisFrame = mouseUpThisFrame = false;
 			touchQueue.Clear(); held.Clear(); keyQueue.Clear(); keysDown.Clear();
 			touches = new Touch[0];
 			mousePosition = Vector3.zero;
@@ -82,7 +78,6 @@ namespace UnityEngine
 		{
 			mouseDownThisFrame = pressQueued;
 			mouseUpThisFrame = releaseQueued;
-			mouseHeld = (mouseHeld || pressQueued) && !releaseQueued;
 			pressQueued = releaseQueued = false;
 			keysDown.UnionWith(keyQueue);
 			keyQueue.Clear();
@@ -109,10 +104,7 @@ namespace UnityEngine
 
 	public enum RuntimePlatform { Android, IPhonePlayer }
 
-	public class AsyncOperation
-	{
-		public bool isDone => true;
-	}
+	public class AsyncOperation { }
 
 	public static class Application
 	{
@@ -132,7 +124,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Engine.Output(message?.ToString() ?? "Null");
-		public static void LogWarning(object message) => Engine.Output("Warning: " + message);
 		public static void LogError(object message) => Engine.Output("Error: " + message);
 	}
 

@@ -17,7 +17,6 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 		public float aspect = (float)Screen.width / Screen.height;
 		public float depth;
-		public bool orthographic = true;
 
 		internal static IEnumerable<Camera> All() => Engine.Live().Where(g => g.activeInHierarchy)
 			.SelectMany(g => g.components.OfType<Camera>()).Where(c => c.enabled);
@@ -88,11 +87,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Rigidbody : Component
-	{
-		public bool isKinematic;
-		public bool useGravity;
-	}
+	public class Rigidbody : Component { }
 
 	public static class Physics
 	{

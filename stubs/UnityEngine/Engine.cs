@@ -43,7 +43,6 @@ namespace UnityEngine
 		}
 
 		public static void AddScene(string name, Action build) => scenes.Add((name, build));
-		public static IReadOnlyList<string> SceneNames => scenes.Select(s => s.name).ToList();
 
 		/// <summary>Loads scene 0, as the player does at launch.</summary>
 		public static void Begin() => LoadNow(0, false);
@@ -384,9 +383,6 @@ namespace UnityEngine
 
 		internal static void CancelInvoke(MonoBehaviour mb, string method) =>
 			invokes.RemoveAll(e => ReferenceEquals(e.target, mb) && (method == null || e.method == method));
-
-		internal static bool IsInvoking(MonoBehaviour mb, string method) =>
-			invokes.Any(e => ReferenceEquals(e.target, mb) && e.method == method);
 
 		static void RunInvokes()
 		{
