@@ -95,9 +95,6 @@ public class GameHost
 		return true;
 	}
 
-	static IEnumerable<Camera> Cameras() => Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponentsInChildren<Camera>())
-		.Where(c => c.enabled && c.transform.gameObject.activeInHierarchy).Distinct().OrderByDescending(c => c.depth);
-
 	static bool Visible(GameObject go)
 	{
 		var s = go.transform.lossyScale;
@@ -110,7 +107,7 @@ public class GameHost
 	/// <summary>Where the first camera (highest depth first) that shows the point shows it.</summary>
 	static Vector2? ScreenPoint(Vector3 world)
 	{
-		foreach (var cam in Cameras())
+		foreach (var cam in Camera.All())
 		{
 			var p = cam.WorldToScreenPoint(world);
 			if (p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height) return p;

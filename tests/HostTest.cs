@@ -54,9 +54,19 @@ public abstract class HostTest : IDisposable
 	/// <summary>Launches and waits until the menu's title and buttons are in and taps are let through.</summary>
 	protected void Launch() => Play("wait 3.5");
 
+	/// <summary>From launch to the skater list.</summary>
+	protected void ToSkaters()
+	{
+		Launch();
+		Play("click Play", "wait 1.2");
+	}
+
 	/// <summary>From launch through the skater and rink lists to the program screen.</summary>
-	protected void ToProgramScreen(int skater = 1, int rink = 1) =>
-		Play("wait 3.5", "click Play", "wait 1.2", "click Player Item(Clone) " + skater, "wait 1.2", "click Rink Item(Clone) " + rink, "wait 1.2");
+	protected void ToProgramScreen(int skater = 1, int rink = 1)
+	{
+		ToSkaters();
+		Play("click Player Item(Clone) " + skater, "wait 1.2", "click Rink Item(Clone) " + rink, "wait 1.2");
+	}
 
 	/// <summary>From launch to a round of that program, its round title in and the rink taking taps.</summary>
 	protected void StartRound(string program = "Short Program", int skater = 1, int rink = 1)

@@ -7,8 +7,6 @@ using Xunit;
 
 public class MainMenuTests : HostTest
 {
-	void ToSkaters() => Play("wait 3.5", "click Play", "wait 1.2");
-
 	static int Count<T>() => Object.FindObjectsOfType(typeof(T)).Length;
 
 	[Fact]

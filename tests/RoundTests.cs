@@ -9,11 +9,16 @@ public class RoundTests : HostTest
 	static FigureSkatingGameController Controller => FigureSkatingGameController.instance;
 	static string Clip => PlayerScript.instance.playerImage.GetCurAnim()?.name;
 
-	/// <summary>A round with the tutorial already played, as a returning player has it.</summary>
-	void Round(string program = "Short Program", int skater = 1, int rink = 1)
+	static void TutorialPlayed()
 	{
 		Game.figureSkatingTutorialPlayed = 1;
 		Game.SaveGameSettings();
+	}
+
+	/// <summary>A round with the tutorial already played, as a returning player has it.</summary>
+	void Round(string program = "Short Program", int skater = 1, int rink = 1)
+	{
+		TutorialPlayed();
 		StartRound(program, skater, rink);
 	}
 
@@ -287,8 +292,7 @@ public class RoundTests : HostTest
 	public void BoughtFreeSkateHasNoClockAndShowsTheLivesInItsPlace()
 	{
 		BillingStore.MarkBoughtForTest(InAppController.freeSkatesIAP);
-		Game.figureSkatingTutorialPlayed = 1;
-		Game.SaveGameSettings();
+		TutorialPlayed();
 		ToProgramScreen();
 		Play("show");
 		Assert.DoesNotContain("locked Free Skate", Shown());

@@ -18,8 +18,9 @@ namespace UnityEngine
 		public float aspect = (float)Screen.width / Screen.height;
 		public float depth;
 
+		/// <summary>The enabled cameras of active objects, the highest depth first.</summary>
 		internal static IEnumerable<Camera> All() => Engine.Live().Where(g => g.activeInHierarchy)
-			.SelectMany(g => g.components.OfType<Camera>()).Where(c => c.enabled);
+			.SelectMany(g => g.components.OfType<Camera>()).Where(c => c.enabled).OrderByDescending(c => c.depth);
 
 		public static Camera main => All().FirstOrDefault(c => c.tag == "MainCamera");
 		[Obsolete("use Camera.main")] public static Camera mainCamera => main;

@@ -22,7 +22,6 @@ namespace UnityEngine
 		static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static List<GameObject> pending;
-		static int building;
 		static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
 		static readonly List<(float time, Object obj)> delayedDestroys = new List<(float, Object)>();
 		static readonly List<Object> destroyQueue = new List<Object>();
@@ -35,7 +34,7 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			scenes.Clear(); objects.Clear(); pending = null; building = 0;
+			scenes.Clear(); objects.Clear(); pending = null;
 			invokes.Clear(); delayedDestroys.Clear(); destroyQueue.Clear(); later.Clear(); additiveQueue.Clear();
 			levelToLoad = null; touching.Clear(); mouseTarget = null; QuitRequested = false;
 			Time.Reset(); Input.Reset(); PlayerPrefs.Reset(); GUI.labels.Clear();
@@ -53,12 +52,9 @@ namespace UnityEngine
 		/// <summary>Builds a template: not alive, no messages, not found by Find, kept across scene loads.</summary>
 		public static GameObject Prefab(Func<GameObject> make)
 		{
-			building++;
 			var outer = pending;
 			pending = new List<GameObject>();
-			GameObject root;
-			try { root = make(); }
-			finally { building--; }
+			var root = make();
 			var hierarchy = Hierarchy(root).ToList();
 			foreach (var g in hierarchy) { g.prefab = true; objects.Remove(g); }
 			var rest = pending.Where(g => !hierarchy.Contains(g)).ToList();
@@ -290,10 +286,8 @@ namespace UnityEngine
 				Application.loadedLevel = index;
 				Application.loadedLevelName = scenes[index].name;
 			}
-			building++;
 			pending = new List<GameObject>();
-			try { scenes[index].build(); }
-			finally { building--; }
+			scenes[index].build();
 			var built = pending;
 			pending = null;
 			Awaken(built);
@@ -352,13 +346,14 @@ namespace UnityEngine
 			}
 		}
 
-		static IEnumerable<MonoBehaviour> Running() =>
+		/// <summary>The enabled behaviours of active objects that are not being destroyed.</summary>
+		static List<MonoBehaviour> Behaviours() =>
 			Live().Where(g => g.activeInHierarchy && !g.dying).SelectMany(g => g.components.OfType<MonoBehaviour>().ToArray())
-				.Where(mb => mb.m_Enabled && mb.started && !mb.destroyed && !mb.dying);
+				.Where(mb => mb.m_Enabled && !mb.destroyed && !mb.dying).ToList();
 
 		static void Broadcast(string message)
 		{
-			foreach (var mb in Running().ToList())
+			foreach (var mb in Behaviours().Where(mb => mb.started).ToList())
 				if (!mb.destroyed && mb.go.activeInHierarchy && mb.m_Enabled) Call(mb, message, null);
 		}
 
@@ -366,8 +361,7 @@ namespace UnityEngine
 		{
 			while (true)
 			{
-				var ready = Live().Where(g => g.activeInHierarchy && !g.dying).SelectMany(g => g.components.OfType<MonoBehaviour>().ToArray())
-					.Where(mb => mb.m_Enabled && mb.awoken && !mb.started && !mb.dying).ToList();
+				var ready = Behaviours().Where(mb => mb.awoken && !mb.started).ToList();
 				if (ready.Count == 0) return;
 				foreach (var mb in ready)
 				{
@@ -402,7 +396,7 @@ namespace UnityEngine
 			if (Input.mouseDownThisFrame)
 			{
 				mouseTarget = null;
-				foreach (var cam in Camera.All().OrderByDescending(c => c.depth))
+				foreach (var cam in Camera.All())
 					if (Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out var hit))
 					{
 						mouseTarget = hit.transform.gameObject;
