@@ -224,6 +224,13 @@ static partial class Scenes
 		for (int i = 0; i < 6; i++) Sprite("Crowd", audience.transform, -3 + 1.2f * i, 0, "0", "1");
 	}
 
-	/// <summary>Loaded into the game scene after the third round, where MoveCameraToPodium looks.</summary>
-	static void Podium() => Text("Podium Sign", Obj("Podium", null, -49, 40).transform, 0, 1, "Podium");
+	/// <summary>Loaded into the game scene after the third round, where MoveCameraToPodium looks; its buttons are the finish popup's ways on.</summary>
+	static void Podium()
+	{
+		var podium = Obj("Podium", null, -49, 40).transform;
+		Text("Podium Sign", podium, 0, 1, "Podium");
+		var finish = GameObject.Find("Game Finish Script").GetComponent<GameFinishPopupScript>();
+		string[] buttons = { "Restart", "Main Menu", "Store", "More Games", "Free App" };
+		for (int i = 0; i < buttons.Length; i++) Button(buttons[i], podium, -2.8f + 1.4f * i, -2.5f, finish);
+	}
 }

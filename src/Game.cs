@@ -23,8 +23,7 @@ public class Game
 	public static int isTutorialOn = 0;
 	public static bool isStarting = true;
 	public static bool isKidsModeOn = false;
-	// Kids mode is not offered in this build, so its toggle stays off.
-	public static int kidsMode = 0;
+	public static int kidsMode = 1;
 
 	// purchases
 	public static int isOlympicsRinkUnlocked, isPixieGardensRinkUnlocked, isPrincessCastleRinkUnlocked;

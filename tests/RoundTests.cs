@@ -278,14 +278,22 @@ public class RoundTests : HostTest
 			Play(round < 2 ? "click Next Round" : "click Podium", "wait 2");
 		}
 		Assert.Equal(new Vector3(-49, 40, 0), GameObject.Find("GUI Camera Object").transform.position);
-		Assert.Equal("Podium", Text("Podium Sign"));
+		Play("show");
+		Assert.Contains("text Podium Sign: Podium", Shown());
+		Assert.Contains("Restart, Main Menu, Store, More Games, Free App", Shown());
 		int total = (int)LevelManager.totalScore;
 		Assert.Equal(total, Game.topSixScoreFS[0]);
+		void SkaterCardHoldsTheRounds()
+		{
+			Assert.Equal("Best : " + total, GameObject.FindObjectsOfType(typeof(PlayerItem)).Cast<PlayerItem>().Single(p => p.playerIndex == 1).bestScore.text);
+			Assert.Equal(3, Game.medalAwarded[3] + Game.medalAwarded[4] + Game.medalAwarded[5]);
+		}
 
+		Play("click Main Menu", "wait 4", "click Play", "wait 1.2");
+		SkaterCardHoldsTheRounds();
 		Restart();
 		Play("wait 3.5", "click Play", "wait 1.2");
-		Assert.Equal("Best : " + total, GameObject.FindObjectsOfType(typeof(PlayerItem)).Cast<PlayerItem>().Single(p => p.playerIndex == 1).bestScore.text);
-		Assert.Equal(3, Game.medalAwarded[3] + Game.medalAwarded[4] + Game.medalAwarded[5]);
+		SkaterCardHoldsTheRounds();
 	}
 
 	[Fact]

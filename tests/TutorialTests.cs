@@ -1,5 +1,5 @@
-// The tutorial of the game scene (DESIGN.md §7, issue 5), played with typed commands from a new
-// player's first round: its steps in order, and the rules that hold it to that order.
+// The tutorial of the game scene, played with typed commands from a new player's first round:
+// its steps in order, and the rules that hold it to that order.
 using System.Linq;
 using UnityEngine;
 using Xunit;
