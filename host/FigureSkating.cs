@@ -205,11 +205,7 @@ static partial class Scenes
 		}
 		finish.nextRoundButton = Button("Next Round", panel, 0, -1.6f, finish).gameObject;
 		finish.podiumButton = Button("Podium", panel, 0, -1.6f, finish).gameObject;
-		Button("Restart", panel, -3.6f, -2.5f, finish);
-		Button("Main Menu", panel, -2.2f, -2.5f, finish);
-		Button("Store", panel, -0.8f, -2.5f, finish);
-		Button("More Games", panel, 0.6f, -2.5f, finish);
-		Button("Free App", panel, 2, -2.5f, finish);
+		WaysOn(panel, -3.6f, finish);
 		Fill(finish);
 		return popup;
 	}
@@ -229,8 +225,13 @@ static partial class Scenes
 	{
 		var podium = Obj("Podium", null, -49, 40).transform;
 		Text("Podium Sign", podium, 0, 1, "Podium");
-		var finish = GameObject.Find("Game Finish Script").GetComponent<GameFinishPopupScript>();
+		WaysOn(podium, -2.8f, GameObject.Find("Game Finish Script").GetComponent<GameFinishPopupScript>());
+	}
+
+	/// <summary>The finish popup's row of ways on after a round, left to right from x.</summary>
+	static void WaysOn(Transform parent, float x, GameFinishPopupScript finish)
+	{
 		string[] buttons = { "Restart", "Main Menu", "Store", "More Games", "Free App" };
-		for (int i = 0; i < buttons.Length; i++) Button(buttons[i], podium, -2.8f + 1.4f * i, -2.5f, finish);
+		for (int i = 0; i < buttons.Length; i++) Button(buttons[i], parent, x + 1.4f * i, -2.5f, finish);
 	}
 }
