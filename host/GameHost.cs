@@ -146,7 +146,7 @@ public class GameHost
 			var button = go.GetComponent<UIButton>();
 			if (button != null && button.controlState == UIButton.CONTROL_STATE.DISABLED) Print("disabled " + Label(go));
 			var sprite = go.GetComponent<PackedSprite>();
-			if (sprite != null && sprite.GetCurAnim() != null && !char.IsDigit(sprite.GetCurAnim().name[0])) Print("sprite " + Label(go) + ": " + sprite.GetCurAnim().name);
+			if (sprite != null && sprite.GetCurAnim() != null && !char.IsDigit(sprite.GetCurAnim().name[0])) Print("sprite " + Label(go) + ": " + sprite.GetCurAnim().name + (sprite.IsPaused() ? " (paused)" : ""));
 			if (go.name == "Lock") Print("locked " + Label(go.transform.parent.gameObject));
 		}
 		var buttons = Engine.Live().Where(g => g.activeInHierarchy && g.GetComponent<UIControl>() != null && Tappable(g.GetComponent<Collider>()) && Visible(g)).Select(Label);

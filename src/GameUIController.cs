@@ -93,9 +93,8 @@ public class GameUIController : MonoBehaviour {
 		SoundFxManager.instance.spinSound.Stop ();
 		SoundFxManager.instance.stuntskateSound.Stop ();
 		
-		Time.timeScale = 0;
-		// Saved after timeScale is set to 0, so previousTimeScale is always 0 here.
 		previousTimeScale = Time.timeScale;
+		Time.timeScale = 0;
 		
 		EnableTouchCollider (false);
 		print (Game.gameState);
@@ -115,7 +114,6 @@ public class GameUIController : MonoBehaviour {
 	
 	internal void ContinueButtonClicked () {
 		
-		// Since pause stores 0, this branch does not run after pausing.
 		if (previousTimeScale != 0f) {
 			PlayerScript.instance.Continue();
 		}

@@ -184,6 +184,8 @@ public class PackedSprite : MonoBehaviour
 	public bool IsAnimating() => animating && !paused;
 	public void PauseAnim() => paused = true;
 	public void UnpauseAnim() => paused = false;
+	/// <summary>For the host's show: the clip is held by PauseAnim.</summary>
+	public bool IsPaused() => paused;
 	/// <summary>Stops the clip; the sprite shows its static frame.</summary>
 	public void RevertToStatic() { animating = false; current = -1; }
 
