@@ -315,7 +315,7 @@ public class RoundTests : HostTest
 	{
 		Round();
 		SkateFast();
-		Play("press Arm Out", "wait 0.3", "back");
+		Play("press Arm Out", "wait 0.1", "back");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.False(SoundFxManager.instance.stuntskateSound.isPlaying);
 		string clock = Text("Time");
@@ -325,6 +325,7 @@ public class RoundTests : HostTest
 		Play("click Continue");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(SoundFxManager.instance.stuntskateSound.isPlaying);
+		Assert.True(PlayerScript.instance.playerImage.IsAnimating());
 		Play("release Arm Out", "wait 2");
 		Assert.NotEqual(clock, Text("Time"));
 	}
