@@ -117,12 +117,10 @@ public class GameFinishPopupScript : MonoBehaviour {
 		print (LevelManager.previousHighScore);
 		
 		print (GetHighScore ());
-		// ShowMedal is only scheduled when the high score was beaten, so otherwise the current
-		// medal stays hidden.
 		if (LevelManager.previousHighScore < GetHighScore ()) {
 			ScrollTextScript.Scroll (highScoreText,LevelManager.previousHighScore,GetHighScore (),2f,5f,pointClickSound);
-			Invoke ("ShowMedal",5f);
 		}
+		Invoke ("ShowMedal",5f);
 		
 	}
 	

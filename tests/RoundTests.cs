@@ -246,16 +246,19 @@ public class RoundTests : HostTest
 		Assert.Equal(new[] { 0, 1, 2, 3, 4, 5, 2, 1, 0, 6, 7, 8, 9, 10, 11, 12, 13, 14 }, Game.topSixMedalsFS);
 	}
 
-	[Fact]
-	public void TheFinishPopupCountsTheRoundUpAndLeadsToTheNextRound()
+	[Theory]
+	[InlineData(0)]
+	[InlineData(5000)]
+	public void TheFinishPopupCountsTheRoundUpAndLeadsToTheNextRound(int earlierBest)
 	{
+		Game.playersBestScoreFS[2] = earlierBest;
 		Round();
 		SkateFast();
 		Play("click Toe Loop", "wait 1.5");
 		int points = (int)LevelManager.stuntScore;
 		Controller.PlayerHasCrashed();
 		EndRound(14);
-		Assert.Equal(new[] { "1", points.ToString(), "1", "-50", (points - 50).ToString(), (points - 50).ToString() },
+		Assert.Equal(new[] { "1", points.ToString(), "1", "-50", (points - 50).ToString(), Mathf.Max(earlierBest, points - 50).ToString() },
 			new[] { "Stunts", "Stunt Points", "Faults", "Fault Points", "Total", "High Score" }.Select(Text));
 		Assert.Equal("Bronze", GameUIController.instance.gameFinishPopupScript.medalImages[0].GetCurAnim().name);
 		Assert.Null(GameObject.Find("Podium"));
