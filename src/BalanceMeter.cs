@@ -84,8 +84,9 @@ public class BalanceMeter : MonoBehaviour {
     internal void JumpPressedWhileInstable(){
         lastBalance = balance;
         balance = 1f;
-        // Stops the drain for good, since nothing here starts CheckForStabilize again.
+        // Restarts the drain's tick from the jump.
         CancelInvoke("CheckForStabilize");
+        InvokeRepeating("CheckForStabilize",0.1f,0.1f);
     }
 
     void CheckForStabilize(){
@@ -114,6 +115,7 @@ public class BalanceMeter : MonoBehaviour {
         balance += balancingSpeed;
         // A tap snaps the tilt upright at once; the wobble resumes from there.
         playerContainer.localEulerAngles = new Vector3(0f,0f,0f);
+        angleZ = 0f;
         balance = Mathf.Clamp(balance,0,1);
         lastBalance = balance;
         

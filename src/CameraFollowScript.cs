@@ -42,11 +42,11 @@ public class CameraFollowScript : MonoBehaviour {
 		playerSpeedController = playerScript.GetComponent<PlayerSpeedController>();
 		
 		
-		minX = minX*arena.transform.localScale.x*arena.transform.localScale.x;
-		maxX = maxX*arena.transform.localScale.x*arena.transform.localScale.x;
+		minX = minX*arena.transform.localScale.x;
+		maxX = maxX*arena.transform.localScale.x;
 		
-		minY = minY*arena.transform.localScale.y*arena.transform.localScale.y;
-		maxY = maxY*arena.transform.localScale.y*arena.transform.localScale.y;
+		minY = minY*arena.transform.localScale.y;
+		maxY = maxY*arena.transform.localScale.y;
 	}
 	
 	void Update1 () {

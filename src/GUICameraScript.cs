@@ -31,9 +31,7 @@ public class GUICameraScript : MonoBehaviour {
 			}
 			else if (touch.phase == TouchPhase.Moved) {
 				if (Physics.Raycast(ray,out hit)) {	
-					// SendMessage requires a receiver by default, so a dragged-over object with no
-					// OnMouseDrag method logs an error.
-					hit.transform.gameObject.SendMessage("OnMouseDrag");
+					hit.transform.gameObject.SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver);
 				}
 			} else if (touch.phase == TouchPhase.Canceled || touch.phase == TouchPhase.Ended) {
 				

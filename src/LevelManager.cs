@@ -171,8 +171,8 @@ public class LevelManager : MonoBehaviour {
         InGameScriptRefrences.gameUIController.RestartButtonClicked();
     }
     internal void GameIsFinished() {
-        Game.gameState = Game.GameState.Finish;
         CalculateScore();
+        Game.gameState = Game.GameState.Finish;
         //Last Round
         if (currentRoundIndex == (totalNumberOfRounds - 1)) {
             for (int i = 0; i < 3; i++) {
@@ -208,7 +208,7 @@ public class LevelManager : MonoBehaviour {
         numberOfTimesCrashedInARow++;
         Game.gameState = Game.GameState.GameOver;
         SoundFxManager.instance.PlayLevelFailSound();
-        if (currentRoundIndex == totalNumberOfRounds)
+        if (currentRoundIndex == (totalNumberOfRounds - 1))
             GameIsFinished();
         else {
             currentRoundTotalScore = 0;

@@ -14,7 +14,7 @@ public class MainCameraScript : MonoBehaviour {
     void Update() {
         RaycastHit hit;
         foreach (Touch touch in Input.touches) {
-            Ray touchRay = camera.ScreenPointToRay(Input.GetTouch(0).position);
+            Ray touchRay = camera.ScreenPointToRay(touch.position);
             if (touch.phase == TouchPhase.Began) {
                 //Just to get the name of the object in touch
                 if (Physics.Raycast(touchRay, out hit)) {
@@ -25,7 +25,7 @@ public class MainCameraScript : MonoBehaviour {
 
             if (touch.phase == TouchPhase.Moved) {
                 if (Physics.Raycast(touchRay, out hit)) {
-                    hit.transform.gameObject.SendMessage("OnMouseDrag");
+                    hit.transform.gameObject.SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver);
                 }
             }
 

@@ -59,6 +59,8 @@ public class PlayerJumpScript : MonoBehaviour {
 	internal void Jump(float _speed,float _height){
 		
 		
+		speed = _speed;
+		height = _height;
 		snowParticles.renderer.enabled = false;
 		goUp = true;
 		idle = false;

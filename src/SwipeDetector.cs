@@ -31,6 +31,7 @@ public class SwipeDetector : MonoBehaviour {
     }
 	void OnMouseUp() {
         OnMouseUp(new Touch());
+        isTouched = true;
 	}
     internal void OnMouseUp(Touch touch) {
         Vector3 endPos=Vector3.zero;
@@ -68,9 +69,9 @@ public class SwipeDetector : MonoBehaviour {
     void GetSwipeDirection(float swipeValue, bool isHorizontal) {
         if (isHorizontal) {
             if (swipeValue > 0)
-                print("Left Swiped");
-            else if (swipeValue < 0)
                 print("Right Swiped");
+            else if (swipeValue < 0)
+                print("Left Swiped");
         }
         else {
             if (swipeValue > 0)

@@ -16,6 +16,7 @@ public class TouchScript : MonoBehaviour {
     void OnMouseDown() {
         isTouched = false;
         OnMouseDown(new Touch());
+        isTouched = true;
     }
     internal void OnMouseDown(Touch touch) {
         if (Game.gameState == Game.GameState.Start)

@@ -65,6 +65,11 @@ public class RoundTests : HostTest
 		Assert.InRange(at.x, 3, 4);
 		Assert.InRange(at.y, -2.5f, 2.5f);
 		Assert.True(Camera.main.transform.position.x > 1);
+
+		var follow = Camera.main.GetComponent<CameraFollowScript>();
+		GameObject.FindGameObjectWithTag("Arena").transform.localScale = new Vector3(2, 2, 1);
+		follow.SendMessage("_Start");
+		Assert.Equal((-4f, 4f, -3f, 3f), (follow.minX, follow.maxX, follow.minY, follow.maxY));
 	}
 
 	[Fact]
@@ -75,7 +80,13 @@ public class RoundTests : HostTest
 		Play("click Toe Loop");
 		Assert.Equal("Toe Loop", Clip);
 		Assert.InRange(BalanceMeter.balance, 0.8f, 0.9f);
-		Play("wait 1.2");
+		float peak = 0;
+		for (int frame = 0; frame < 36; frame++)
+		{
+			Play("wait 0.033");
+			peak = Mathf.Max(peak, PlayerScript.instance.jumpScript.imageTransform.localPosition.y);
+		}
+		Assert.InRange(peak, 0.45f, 0.6f);
 		int points = (int)LevelManager.stuntScore;
 		Assert.True(points > 0);
 		Assert.Equal(points.ToString(), Text("Score Text Item(Clone)"));
@@ -128,6 +139,10 @@ public class RoundTests : HostTest
 		Assert.NotEqual(0f, body.localEulerAngles.z);
 		Play("click Balance");
 		Assert.Equal(low + 0.02f, BalanceMeter.balance, 4);
+
+		BalanceMeter.instance.JumpPressedWhileInstable();
+		Play("tap 0.6 0.55", "wait 1");
+		Assert.InRange(BalanceMeter.balance, 0.5f, 0.9f);
 	}
 
 	[Fact]
@@ -227,6 +242,18 @@ public class RoundTests : HostTest
 		LevelManager.stuntScore = score;
 		InGameScriptRefrences.levelManager.GameIsFinished();
 		Assert.Equal(medal, LevelManager.medalsAwarded[0]);
+	}
+
+	[Fact]
+	public void ACrashOutInTheLastRoundFinishesTheProgramWithNoMedalForThatRound()
+	{
+		LevelManager.currentRoundIndex = 1;
+		Round();
+		LevelManager.stuntScore = 600;
+		InGameScriptRefrences.levelManager.GameIsOver();
+		Assert.Equal(LevelManager.Medals.None, LevelManager.medalsAwarded[2]);
+		Game.LoadGameSettings();
+		Assert.Equal(600, Game.topSixScoreFS[0]);
 	}
 
 	[Fact]
